@@ -4,6 +4,8 @@ using UnityEngine;
 [Serializable]
 public partial class UVScroller_water : MonoBehaviour
 {
+	public float scrollSpeed;
+
 	public UVScroller_water()
 	{
 		scrollSpeed = 0.1f;
