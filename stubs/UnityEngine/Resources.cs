@@ -38,9 +38,9 @@ namespace UnityEngine
 		static readonly Assembly stub = typeof(Object).Assembly;
 
 		internal static Type FindType(string name) =>
-			AppDomain.CurrentDomain.GetAssemblies().Append(Assembly.Load("Assembly-CSharp"))
-			.Select(a => a.GetTypes().FirstOrDefault(t => t.Name == name || t.FullName == name)).FirstOrDefault(t => t != null)
-			?? throw new ArgumentException("unknown type " + name);
+			new[] { Assembly.Load("Assembly-CSharp"), stub }.SelectMany(a => a.GetTypes())
+			.FirstOrDefault(t => (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t))
+			?? throw new ArgumentException("unknown component " + name);
 
 		internal static GameObject Read(JsonElement root)
 		{
