@@ -45,6 +45,9 @@ public abstract class World
 	protected static PC Player(Vector3 at = default)
 	{
 		var go = UnityEngine.Object.Instantiate(Resources.Load("PC") as GameObject, at, Quaternion.identity);
+		var anim = go.GetComponent<Animator>();
+		anim.SetFloat("col_h", 2);
+		anim.SetFloat("col_rad", 0.3f);
 		UnityHost.Step();
 		return go.GetComponent<PC>();
 	}

@@ -73,6 +73,7 @@ namespace UnityEngine
 			Vector3 s = transform.lossyScale, axis = Vector3.zero;
 			axis[direction] = 1;
 			float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+			if (r <= 0) return null;
 			float half = Math.Max(0, height / 2 * Math.Abs(s[direction]) - r);
 			Vector3 c = transform.TransformPoint(center), w = transform.TransformDirection(axis).normalized;
 			Vector3 a = c - w * half, b = c + w * half;
