@@ -68,7 +68,7 @@ namespace UnityEngine
 				foreach (var c in comps.EnumerateArray())
 				{
 					Type t = FindType(c.GetProperty("type").GetString());
-					Component comp = t == typeof(Transform) || t == typeof(RectTransform) ? go.AddComponent(t) : (Component)Activator.CreateInstance(t, true);
+					Component comp = t == typeof(Transform) || t == typeof(RectTransform) ? go.AddComponent(t) : Serialized.Init((Component)Activator.CreateInstance(t, true));
 					if (comp != go.transform) go.Attach(comp);
 					if (c.TryGetProperty("fields", out var fields))
 						foreach (var f in fields.EnumerateObject())
