@@ -12,8 +12,6 @@ public class InteractTests : World
 	void Start(string level = "scene2h") { Level(level); pc = Player(); }
 	static NotificationController PromptOf(Component c) => UnityHost.Objects.Select(o => o.GetComponent<NotificationController>()).Where(n => n != null)
 		.OrderBy(n => Vector3.Distance(n.transform.position, c.transform.position)).First();
-	static GameObject Hidden(string name) { var g = Obj(name); return g; }
-	static GameObject Shown(string name) { var g = Obj(name); g.SetActive(false); return g; }
 	void StayHolding(Component target, int frames, KeyCode key = KeyCode.E) => Stay(target, Body, frames, key);
 
 	[Fact]
@@ -26,7 +24,7 @@ public class InteractTests : World
 		sw.doors.Add(door.transform);
 		sw.uitext = Add<Text>("SCREEN_TEXT");
 		sw._achvTXT = "FIRST_SWITCH";
-		sw.HIDE = Hidden("WALL"); sw.UNHIDE = Shown("WAY");
+		sw.HIDE = Obj("WALL"); sw.UNHIDE = Shown("WAY");
 		UnityHost.Step();
 		Stay(sw, Body, 1);
 		Assert.True(PromptOf(sw).visible);
@@ -90,7 +88,7 @@ public class InteractTests : World
 		var t = Add<DIALOGUE>("TERMINAL", new Vector3(1, 1, 0));
 		t.text = Add<Text>("MONITOR");
 		t.main_dialogue.AddRange(inspectorLines);
-		t.HIDE = Hidden("DOOR"); t.UNHIDE = Shown("OPEN");
+		t.HIDE = Obj("DOOR"); t.UNHIDE = Shown("OPEN");
 		UnityHost.Step();
 		return t;
 	}
@@ -154,7 +152,7 @@ public class InteractTests : World
 		Obj("PROMPT_SPOT", new Vector3(0, 1, 2), zoneObj.transform);
 		var zone = zoneObj.AddComponent<GetHelm>();
 		Assert.Equal("Fire1", PromptOf(zone).key);
-		zone.HIDE1 = Hidden("H1"); zone.UNHIDE1 = Shown("U1"); zone.HIDE2 = Hidden("H2"); zone.UNHIDE2 = Shown("U2");
+		zone.HIDE1 = Obj("H1"); zone.UNHIDE1 = Shown("U1"); zone.HIDE2 = Obj("H2"); zone.UNHIDE2 = Shown("U2");
 		var doors = Obj("LIFT_DOORS");
 		Obj("LEFT", Vector3.zero, doors.transform); Obj("RIGHT", Vector3.zero, doors.transform);
 		zone.liftdoorScript = doors.AddComponent<LIFT_DOOR>();
@@ -189,7 +187,7 @@ public class InteractTests : World
 		var prop = Add<SpecialAccess>("KEYCARD", new Vector3(0, 1, 1));
 		prop.gameObject.AddComponent<BoxCollider>();
 		prop.gameObject.AddComponent<Rigidbody>();
-		prop.UNHIDE = Shown("OPEN"); prop.HIDE = Hidden("SHUT");
+		prop.UNHIDE = Shown("OPEN"); prop.HIDE = Obj("SHUT");
 		UnityHost.Step();
 		StayHolding(prop, 40);
 		Assert.Equal(pc.right_hand, prop.transform.parent);
@@ -392,7 +390,7 @@ public class InteractTests : World
 	{
 		Start("scene5a");
 		var lever = Lever(Obj("STAND", new Vector3(0, 0, 1)).transform).gameObject.AddComponent<richagas>();
-		lever.HIDE = Hidden("BARRIER"); lever.UNHIDE = Shown("PASSAGE");
+		lever.HIDE = Obj("BARRIER"); lever.UNHIDE = Shown("PASSAGE");
 		lever.klapan_nr = 1;
 		lever.cargo_script = Add<moving_object_krovinys>("HANGING_CARGO", Vector3.zero, Obj("HOOK").transform);
 		UnityHost.Step();
@@ -417,7 +415,7 @@ public class InteractTests : World
 		}
 		var v = wheel.AddComponent<sklende>();
 		v.RotationCount = count;
-		v.HIDE = Hidden("PIPE_SHUT"); v.UNHIDE = Shown("PIPE_OPEN");
+		v.HIDE = Obj("PIPE_SHUT"); v.UNHIDE = Shown("PIPE_OPEN");
 		UnityHost.Step();
 		return v;
 	}
@@ -513,7 +511,7 @@ public class InteractTests : World
 		PlayerPrefs.SetInt("lang", 2);
 		Start();
 		var hider = Add<HIDER>("HIDE_ZONE");
-		hider.HIDE = Hidden("ROOF"); hider.UNHIDE = Shown("CUTAWAY");
+		hider.HIDE = Obj("ROOF"); hider.UNHIDE = Shown("CUTAWAY");
 		hider.SendMessage("OnTriggerEnter", Body);
 		Assert.True(!hider.HIDE.activeSelf && hider.UNHIDE.activeSelf);
 		hider.exit = false;

@@ -166,8 +166,6 @@ public class LevelTests : World
 		Assert.Equal("scene3", Application.loadedLevelName);
 	}
 
-	static GameObject Shown(string name) { var g = Obj(name); g.SetActive(false); return g; }
-
 	[Fact]
 	public void L8_mob_voices_breathe_and_answer_by_name()
 	{

@@ -23,8 +23,10 @@ public abstract class World
 		firstStatics ??= fields.ToDictionary(f => f, f => Copy(f.GetValue(null)));
 		foreach (var pair in firstStatics) pair.Key.SetValue(null, Copy(pair.Value));
 		UnityEngine.Random.InitState(1);
-		UnityHost.SetScenes("menu", "scene2h", "scene3", "scene5a", "scene9a_remastered", "scene10", "scene3c");
+		UnityHost.SetScenes(Scenes);
 	}
+
+	static readonly string[] Scenes = { "menu", "scene2h", "scene3", "scene5a", "scene9a_remastered", "scene10", "scene3c" };
 
 	static object Copy(object v) => v switch
 	{
@@ -38,7 +40,7 @@ public abstract class World
 	{
 		UnityHost.SceneLoaded = i => { if (i > 0) Box("FLOOR", new Vector3(0, -0.5f, 0), new Vector3(100, 1, 100)); };
 		if (!PlayerPrefs.HasKey("c_keyboard")) PlayerPrefs.SetInt("c_keyboard", 1);
-		UnityHost.LoadScene(Array.IndexOf(new[] { "menu", "scene2h", "scene3", "scene5a", "scene9a_remastered", "scene10", "scene3c" }, name));
+		UnityHost.LoadScene(Array.IndexOf(Scenes, name));
 	}
 
 	/// <summary>The player as a level's scene holds it; one frame runs so it starts.</summary>
@@ -59,6 +61,9 @@ public abstract class World
 		go.transform.position = at;
 		return go;
 	}
+
+	/// <summary>An object the scene holds inactive, for a script to show.</summary>
+	protected static GameObject Shown(string name) { var g = Obj(name); g.SetActive(false); return g; }
 
 	protected static T Add<T>(string name, Vector3 at = default, Transform parent = null) where T : Component => Obj(name, at, parent).AddComponent<T>();
 
@@ -84,6 +89,4 @@ public abstract class World
 
 	protected static AudioClip Clip(float seconds) => AudioClip.Create("clip", (int)(seconds * 1000), 1, 1000, false);
 	protected static bool Played(AudioSource source, string clip) => source.played.Any(c => c.name == clip);
-	protected static NotificationController Prompt(Transform under) => under.GetComponentInChildren<NotificationController>()
-		?? UnityHost.Objects.Select(o => o.GetComponent<NotificationController>()).Last(n => n != null);
 }
