@@ -42,7 +42,7 @@ public class LevelTests : World
 		Assert.Equal(10, Count("RICOSHET(Clone)"));
 		var effect = UnityHost.Objects.Last(o => o.name == "RICOSHET(Clone)").transform;
 		Assert.Equal(new Vector3(1, 2, 3), effect.position);
-		Assert.Equal(Vector3.right, effect.up);
+		Assert.Equal(Vector3.right, effect.rotation * Vector3.up);
 		Assert.Equal(crate.transform.position, mob.GetComponent<NavMeshAgent>().destination);
 		crate.SendMessage("OnCollisionEnter", new Collision { collider = pc.GetComponent<Collider>() });
 		Assert.False(pc.DEATH);

@@ -226,7 +226,8 @@ public class PlayerTests : World
 		UnityHost.Frames(10);
 
 		UnityHost.Frames(40);
-		UnityEngine.Object.DestroyImmediate(mob.gameObject);
+		UnityEngine.Object.Destroy(mob.gameObject);
+		UnityHost.Step();
 		Box("WALL", new Vector3(0, 1, 1), new Vector3(4, 3, 0.2f));
 		Anim(pc).SetFloat("punch_val", 0);
 		Hold(1, KeyCode.Mouse0);

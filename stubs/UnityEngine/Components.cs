@@ -97,7 +97,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public bool isKinematic, useGravity = true;
+		public bool isKinematic;
 		public float mass = 1, drag, angularDrag = 0.05f;
 		public Vector3 velocity;
 		internal Vector3 force;
@@ -206,7 +206,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float pitch = 1, volume = 1, spatialBlend, minDistance = 1;
-		public bool loop, playOnAwake = true;
+		public bool loop;
 		float until = -1; int untilFrame = -1;
 		/// <summary>Every clip this source was asked to play, in order (the host's record).</summary>
 		public readonly List<AudioClip> played = new List<AudioClip>();
@@ -224,7 +224,7 @@ namespace UnityEngine
 	}
 
 	public enum LightType { Spot, Directional, Point, Area }
-	public class Light : Behaviour { public float intensity = 1; public LightType type = LightType.Point; public Color color = Color.white; }
+	public class Light : Behaviour { public float intensity = 1; public LightType type = LightType.Point; }
 
 	public class Texture : Object { }
 	public class MovieTexture : Texture

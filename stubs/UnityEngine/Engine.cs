@@ -22,7 +22,6 @@ namespace UnityEngine
 	{
 		static System.Random rng = new System.Random();
 		public static void InitState(int seed) { rng = new System.Random(seed); }
-		public static float value => (float)rng.NextDouble();
 		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 		[Obsolete] public static float RandomRange(float min, float max) => Range(min, max);
@@ -41,7 +40,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public bool allowSceneActivation = true;
-		public float progress => isDone ? 1 : 0;
 	}
 
 	public static class Application
@@ -66,9 +64,8 @@ namespace UnityEngine
 		internal static Resolution[] modes = new Resolution[0];
 		public static int width { get; internal set; } = 1280;
 		public static int height { get; internal set; } = 720;
-		public static bool fullScreen;
 		public static Resolution[] resolutions => modes.ToArray();
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+		public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
 		[Obsolete] public static bool lockCursor;
 	}
 
@@ -99,12 +96,9 @@ namespace UnityEngine
 		static void Set(string key, object v) { Store[key] = JsonSerializer.SerializeToElement(v); }
 		public static void SetInt(string key, int v) => Set(key, v);
 		public static void SetFloat(string key, float v) => Set(key, v);
-		public static void SetString(string key, string v) => Set(key, v);
 		public static int GetInt(string key, int def = 0) => Store.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int i) ? i : def;
 		public static float GetFloat(string key, float def = 0) => Store.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : def;
-		public static string GetString(string key, string def = "") => Store.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.String ? e.GetString() : def;
 		public static bool HasKey(string key) => Store.ContainsKey(key);
-		public static void DeleteAll() => Store.Clear();
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);

@@ -66,7 +66,6 @@ namespace UnityEngine
 			float r = deg * Mathf.Deg2Rad / 2, s = (float)Math.Sin(r);
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(r));
 		}
-		public static Quaternion AngleAxis(float angle, Vector3 axis) => Axis(axis.normalized, angle);
 		/// <summary>Unity's order: rotate about Z, then X, then Y.</summary>
 		public static Quaternion Euler(float x, float y, float z) => Axis(Vector3.up, y) * Axis(Vector3.right, x) * Axis(Vector3.forward, z);
 		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
@@ -104,7 +103,6 @@ namespace UnityEngine
 			if (Dot(a, b) < 0) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
 			return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).Normalized();
 		}
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => Lerp(a, b, t);
 
 		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
@@ -187,8 +185,6 @@ namespace UnityEngine
 		public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static float Abs(float v) => Math.Abs(v);
-		public static float Min(float a, float b) => Math.Min(a, b);
-		public static float Max(float a, float b) => Math.Max(a, b);
 		public static float MoveTowards(float current, float target, float maxDelta) => Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
 	}
 }

@@ -79,8 +79,6 @@ namespace UnityEngine.AI
 	public class NavMeshAgent : Behaviour
 	{
 		public Vector3 destination { get; set; }
-		public float speed = 3.5f;
-		public bool isStopped;
 		public bool SetDestination(Vector3 target) { destination = target; return true; }
 	}
 }

@@ -44,7 +44,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) => calls.Add(call);
-		public void RemoveListener(UnityAction call) => calls.Remove(call);
 		public void Invoke() { InvokePersistent(null, false); foreach (var c in calls.ToArray()) c(); }
 		internal override void CopyListeners() { calls = new List<UnityAction>(calls); }
 	}
@@ -54,7 +53,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) => calls.Add(call);
-		public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
 		public void Invoke(T0 arg) { InvokePersistent(arg, true); foreach (var c in calls.ToArray()) c(arg); }
 		internal override void CopyListeners() { calls = new List<UnityAction<T0>>(calls); }
 	}
@@ -100,7 +98,7 @@ namespace UnityEngine.UI
 		public Color color = Color.white;
 		public RectTransform rectTransform => transform as RectTransform;
 	}
-	public class Image : Graphic { public Sprite sprite; }
+	public class Image : Graphic { }
 	public class Text : Graphic { public string text = ""; }
 
 	public class Selectable : UIBehaviour
@@ -109,11 +107,7 @@ namespace UnityEngine.UI
 		public virtual void Select() { if (EventSystem.current) EventSystem.current.SetSelectedGameObject(gameObject); }
 	}
 
-	public class Button : Selectable
-	{
-		[Serializable] public class ButtonClickedEvent : UnityEvent { }
-		public ButtonClickedEvent onClick = new ButtonClickedEvent();
-	}
+	public class Button : Selectable { }
 
 	public class Toggle : Selectable
 	{
@@ -127,9 +121,8 @@ namespace UnityEngine.UI
 	{
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 		public SliderEvent onValueChanged = new SliderEvent();
-		public float minValue = 0, maxValue = 1;
 		[SerializeField] float m_Value;
-		public float value { get => m_Value; set { float v = Mathf.Clamp(value, minValue, maxValue); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); } }
+		public float value { get => m_Value; set { float v = Mathf.Clamp01(value); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); } }
 	}
 
 	public class Scrollbar : Selectable
@@ -142,20 +135,19 @@ namespace UnityEngine.UI
 
 	public class Dropdown : Selectable
 	{
-		[Serializable] public class OptionData { public string text; public Sprite image; }
+		[Serializable] public class OptionData { public string text; }
 		[Serializable] public class DropdownEvent : UnityEvent<int> { }
 		public DropdownEvent onValueChanged = new DropdownEvent();
 		public RectTransform template;
-		public Text captionText;
 		public List<OptionData> options = new List<OptionData>();
 		[SerializeField] int m_Value;
 		GameObject list;
 		public int value
 		{
 			get => m_Value;
-			set { int v = Math.Max(0, Math.Min(value, options.Count - 1)); if (v == m_Value) return; m_Value = v; RefreshShownValue(); onValueChanged.Invoke(v); }
+			set { int v = Math.Max(0, Math.Min(value, options.Count - 1)); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); }
 		}
-		public void RefreshShownValue() { if (captionText != null && m_Value < options.Count) captionText.text = options[m_Value].text; }
+		public void RefreshShownValue() { }
 		/// <summary>Opens the option list.</summary>
 		public void Show() { if (list == null) list = CreateDropdownList(template != null ? template.gameObject : null); }
 		/// <summary>Closes the option list.</summary>
@@ -164,6 +156,6 @@ namespace UnityEngine.UI
 		protected virtual void DestroyDropdownList(GameObject dropdownList) => Destroy(dropdownList);
 	}
 
-	public class ScrollRect : UIBehaviour { public RectTransform content; }
+	public class ScrollRect : UIBehaviour { }
 	public class VerticalLayoutGroup : UIBehaviour { }
 }
