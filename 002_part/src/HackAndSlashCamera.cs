@@ -55,6 +55,7 @@ public class HackAndSlashCamera : MonoBehaviour {
 		if (ALT_POS != null) {
 			transform.position = ALT_POS.transform.position;
 		} else {
+			// heigth is measured from the feet; the target cursor sits 1.8 above them.
 			transform.position = target.position + Quaternion.Euler (pitch, yaw, 0) * new Vector3 (width + X_ADD, heigth + Y_ADD - 1.8f, -distance);
 		}
 		transform.LookAt (flw_trg != null ? flw_trg.position : target.position);
