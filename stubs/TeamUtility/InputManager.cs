@@ -67,7 +67,7 @@ namespace TeamUtility.IO
 		readonly InputConfiguration[] active = new InputConfiguration[4];
 		Scan scan;
 
-		class Scan { public KeyScanHandler key; public AxisScanHandler axis; public Func<int> poll; public int joystick; public float until; public int frame; public string cancel; public object[] userData; }
+		class Scan { public KeyScanHandler key; public AxisScanHandler axis; public Func<int> poll; public float until; public int frame; public string cancel; public object[] userData; }
 
 		static string SavedFile => Path.Combine(Application.persistentDataPath, "input_config.json");
 

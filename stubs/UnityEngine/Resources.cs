@@ -108,8 +108,6 @@ namespace UnityEngine
 			if (typeof(Object).IsAssignableFrom(t))
 			{
 				string n = v.GetString();
-				if (typeof(AudioClip).IsAssignableFrom(t) || typeof(Material).IsAssignableFrom(t) || n.StartsWith("Resources/"))
-					return Resources.Load(n.StartsWith("Resources/") ? n.Substring(10) : n);
 				var go = map[n];
 				return t == typeof(GameObject) ? go : (object)go.GetComponent(t);
 			}
@@ -121,7 +119,6 @@ namespace UnityEngine
 					var go = map[call.GetProperty("target").GetString()];
 					Object target = call.TryGetProperty("type", out var ct) ? (Object)go.GetComponent(ct.GetString()) : go;
 					object arg = call.TryGetProperty("arg", out var a) ? Value(a, typeof(object), map, null) : null;
-					if (arg is string s && map.ContainsKey(s)) arg = map[s];
 					ev.persistent.Add(new Events.PersistentCall { target = target, method = call.GetProperty("method").GetString(), argument = arg });
 				}
 				return ev;
