@@ -57,7 +57,7 @@ public class HudTests : World
 		float volume = hud._slider.value;
 		Hold(30, KeyCode.A);
 		Assert.True(hud._slider.value < volume - 0.4f);
-		Assert.Equal(hud._scrollbar.value, AudioListener.volume);
+		Assert.Equal(hud._slider.value, AudioListener.volume);
 		Tap(KeyCode.W);
 		Tap(KeyCode.Return);
 		Assert.False(hud._ao);
@@ -137,7 +137,7 @@ public class HudTests : World
 		UnityHost.Run(1.5f);
 		Assert.InRange(fps.lastFPS, 60, 62);
 		Assert.Empty(UnityHost.Labels);
-		SETTINGS.fps = 1;
+		PlayerPrefs.SetInt("fps", 1);
 		UnityHost.Step();
 		Assert.Equal(fps.lastFPS.ToString(), UnityHost.Labels.Single().text);
 	}

@@ -27,9 +27,9 @@ public class InteractTests : World
 		sw.HIDE = Obj("WALL"); sw.UNHIDE = Shown("WAY");
 		UnityHost.Step();
 		Stay(sw, Body, 1);
-		Assert.True(PromptOf(sw).visible);
+		Assert.True(Showing(PromptOf(sw)));
 		StayHolding(sw, 40);
-		Assert.False(PromptOf(sw).visible);
+		Assert.False(Showing(PromptOf(sw)));
 		Assert.Equal(1, sw.GetComponent<AudioSource>().played.Count(c => c.name == "metal_swich1"));
 		Assert.Equal("CRANE READY.", sw.uitext.text);
 		Assert.Equal(1, PlayerPrefs.GetInt("ACH_FIRST_SWITCH"));
@@ -38,7 +38,7 @@ public class InteractTests : World
 		Assert.Equal(-2, door.transform.position.y, 0);
 		Assert.True(Played(door.transform.GetChild(0).GetComponent<AudioSource>(), "lift_doors"));
 		sw.SendMessage("OnTriggerExit", Body);
-		Assert.False(PromptOf(sw).visible);
+		Assert.False(Showing(PromptOf(sw)));
 	}
 
 	[Fact]
@@ -140,7 +140,7 @@ public class InteractTests : World
 		StayHolding(handle, 30);
 		Assert.Equal(pc.right_hand.position, handle.transform.position);
 		handle.SendMessage("OnTriggerExit", Body);
-		Assert.False(PromptOf(handle).visible);
+		Assert.False(Showing(PromptOf(handle)));
 	}
 
 	[Fact]
@@ -219,7 +219,7 @@ public class InteractTests : World
 		battery.UNHIDE = Shown("GATE_OPEN");
 		battery.klapanai = 1;
 		battery.SendMessage("OnTriggerEnter", Body);
-		Assert.True(PromptOf(battery).visible);
+		Assert.True(Showing(PromptOf(battery)));
 		StayHolding(battery, 1);
 		Assert.True(battery.start && Anim.GetBool("push") && pc.handle == battery);
 		pc.transform.position = new Vector3(2, 0, 1);
@@ -354,7 +354,7 @@ public class InteractTests : World
 		Assert.Equal(1, seat.lifting_lrp);
 		Assert.True(Anim.GetBool("sit"));
 		Assert.Equal(seat.sit.position, pc.transform.position);
-		Assert.True(seat.notification_interact.visible);
+		Assert.True(Showing(seat.notification_interact));
 		Hold(1, KeyCode.E);
 		Assert.Equal(crate.transform, seat.cargo);
 		UnityHost.Run(7);
@@ -458,23 +458,23 @@ public class InteractTests : World
 		var prompt = PromptOf(lever);
 		Assert.Equal(30, prompt.GetComponent<SphereCollider>().radius);
 		Stay(lever, Body, 1);
-		Assert.True(prompt.visible);
+		Assert.True(Showing(prompt));
 		StayHolding(lever, 1);
 		StayHolding(lever, 30);
-		Assert.False(prompt.visible);
+		Assert.False(Showing(prompt));
 		Assert.True(drive.start && pc.allow_move && Anim.GetBool("traukia"));
 		Assert.True(lever.GetComponent<AudioSource>().isPlaying && lever.GetComponent<AudioSource>().clip.name == "bugelis_loop");
 		Assert.Equal(0.5f, pc.transform.position.z, 1);
 		lever.SendMessage("OnTriggerStay", Body);
-		Assert.True(prompt.visible && !drive.start && !pc.allow_move && Anim.speed == 0);
+		Assert.True(Showing(prompt) && !drive.start && !pc.allow_move && Anim.speed == 0);
 		var exit = Box("EXIT", Vector3.zero, Vector3.one, true);
 		lever.SendMessage("OnTriggerStay", exit);
 		Assert.True(prompt.disabled && !Anim.GetBool("traukia") && pc.allow_move);
 		prompt.Show(true);
-		Assert.False(prompt.visible);
+		Assert.False(Showing(prompt));
 		lever.SendMessage("OnTriggerExit", exit);
 		Stay(lever, Body, 1);
-		Assert.True(prompt.visible && prompt.type == NotificationType.Pulse);
+		Assert.True(Showing(prompt) && prompt.type == NotificationType.Pulse);
 	}
 
 	[Fact]
@@ -486,7 +486,7 @@ public class InteractTests : World
 		UnityHost.Step();
 		grips.SendMessage("OnTriggerEnter", Body);
 		UnityHost.Step();
-		Assert.True(Anim.GetBool("crought_b") && PromptOf(grips).visible);
+		Assert.True(Anim.GetBool("crought_b") && Showing(PromptOf(grips)));
 		var start = pc.transform.position;
 		Anim.SetFloat("footsteps", 0.05f);
 		UnityHost.Step();

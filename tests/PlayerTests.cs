@@ -313,9 +313,9 @@ public class PlayerTests : World
 		var seat = Box("SIT", Vector3.zero, Vector3.one, true);
 		seat.transform.parent = Obj("SEAT_BASE", Vector3.zero, crane.transform).transform;
 		Stay(pc, seat, 1);
-		Assert.True(crane.notification.visible);
+		Assert.True(Showing(crane.notification));
 		pc.SendMessage("OnTriggerExit", seat);
-		Assert.False(crane.notification.visible);
+		Assert.False(Showing(crane.notification));
 		Stay(pc, seat, 1, KeyCode.E);
 		Assert.Equal(seat.transform, pc.transform.parent);
 		Assert.True(Anim(pc).GetBool("sit_pull"));

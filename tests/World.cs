@@ -65,6 +65,9 @@ public abstract class World
 	/// <summary>An object the scene holds inactive, for a script to show.</summary>
 	protected static GameObject Shown(string name) { var g = Obj(name); g.SetActive(false); return g; }
 
+	/// <summary>Whether a prompt shows: its icon is active.</summary>
+	protected static bool Showing(NotificationController prompt) => prompt.transform.GetChild(0).gameObject.activeSelf;
+
 	protected static T Add<T>(string name, Vector3 at = default, Transform parent = null) where T : Component => Obj(name, at, parent).AddComponent<T>();
 
 	protected static BoxCollider Box(string name, Vector3 at, Vector3 size, bool trigger = false, string tag = "Untagged")

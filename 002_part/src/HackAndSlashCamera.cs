@@ -33,6 +33,8 @@ public class HackAndSlashCamera : MonoBehaviour {
 
 	void Awake () {
 		_myTransform = transform;
+		// Kept across loads with the player, which makes it only once.
+		DontDestroyOnLoad (this);
 		// The aim point the player, the pistol and the head look at, far ahead of the camera.
 		test = new GameObject ("CAMERA_TEST");
 		test.transform.parent = transform;
@@ -65,6 +67,11 @@ public class HackAndSlashCamera : MonoBehaviour {
 		}
 		if (pc_walk && _PC != null) {
 			_PC.rotation = Quaternion.Lerp (_PC.rotation, Quaternion.Euler (0, yaw, 0), 0.1f);
+		}
+		// LOOK_CURSOR's child faces the player's straight ahead, so its local yaw tells how far
+		// an aim taken with LOOK_CURSOR is from it.
+		if (LOOK_CURSOR != null && _PC != null) {
+			LOOK_CURSOR.transform.GetChild (0).rotation = _PC.rotation;
 		}
 	}
 }

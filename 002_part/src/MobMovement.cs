@@ -17,6 +17,7 @@ public class MobMovement : MonoBehaviour {
 	public float attack_distance = 1.5f;
 	public static Transform _primaryTarget;
 	public static float _PR_TRG_TM;
+	static int _PR_TRG_frame;
 	UnityEngine.AI.NavMeshAgent agent;
 	Animator anim;
 
@@ -37,7 +38,11 @@ public class MobMovement : MonoBehaviour {
 			punch_from_back -= Time.deltaTime;
 		}
 		if (_PR_TRG_TM > 0) {
-			_PR_TRG_TM -= Time.deltaTime;
+			// The draw is shared by every mob, so only the first mob each frame counts it down.
+			if (_PR_TRG_frame != Time.frameCount) {
+				_PR_TRG_frame = Time.frameCount;
+				_PR_TRG_TM -= Time.deltaTime;
+			}
 			if (_primaryTarget != null) {
 				agent.SetDestination(_primaryTarget.position);
 			}

@@ -19,15 +19,14 @@ public struct NamedImage
 }
 
 /// <summary>
-/// The prompt over something the player can use: key names the input shown. Show and Hide follow
-/// the player; Deactivate hides it when the player leaves; Disable turns it off for good, until
-/// Enable.
+/// The prompt over something the player can use: key names the input shown. It shows while the
+/// player is inside its sphere; Show and Hide follow the player; Deactivate hides it when the
+/// player leaves; Disable turns it off for good, until Enable.
 /// </summary>
 public class NotificationController : MonoBehaviour
 {
     public string key = "Interact";
     public NotificationType type = NotificationType.Normal;
-    public bool visible;
     public bool disabled;
 
     public void Show()
@@ -63,9 +62,18 @@ public class NotificationController : MonoBehaviour
         disabled = false;
     }
 
+    void OnTriggerEnter(Collider col)
+    {
+        if (col.GetComponent<PC>() != null) Show();
+    }
+
+    void OnTriggerExit(Collider col)
+    {
+        if (col.GetComponent<PC>() != null) Hide();
+    }
+
     void SetVisible(bool show)
     {
-        visible = show;
         foreach (Transform child in transform)
             child.gameObject.SetActive(show);
     }

@@ -208,19 +208,31 @@ namespace UnityEngine
 		public float pitch = 1, volume = 1, spatialBlend, minDistance = 1;
 		public bool loop;
 		float until = -1; int untilFrame = -1;
+		bool playing;
 		/// <summary>Every clip this source was asked to play, in order (the host's record).</summary>
 		public readonly List<AudioClip> played = new List<AudioClip>();
-		public bool isPlaying => (loop && until == float.PositiveInfinity) || Time.realTime < until || Time.frameCount <= untilFrame;
-		void Run(AudioClip c, bool looping)
+		/// <summary>Its own clip plays from Play until Stop, or until it ends while loop is off
+		/// (loop is read as it is now); one-shots play their length, and at least to the next frame.</summary>
+		public bool isPlaying
+		{
+			get
+			{
+				bool ended = Time.realTime >= until && Time.frameCount > untilFrame;
+				if (ended && !loop) playing = false;
+				return playing || !ended;
+			}
+		}
+		void Run(AudioClip c, bool own)
 		{
 			if (c == null) return;
 			played.Add(c);
-			until = looping ? float.PositiveInfinity : Math.Max(until, Time.realTime + c.length);
+			playing |= own;
+			until = Math.Max(until, Time.realTime + c.length);
 			untilFrame = Time.frameCount + 1;
 		}
-		public void Play() => Run(clip, loop);
+		public void Play() => Run(clip, true);
 		public void PlayOneShot(AudioClip c) => Run(c, false);
-		public void Stop() { until = -1; untilFrame = -1; }
+		public void Stop() { playing = false; until = -1; untilFrame = -1; }
 	}
 
 	public enum LightType { Spot, Directional, Point, Area }
