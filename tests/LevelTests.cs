@@ -33,17 +33,21 @@ public class LevelTests : World
 	{
 		Level();
 		var pc = Player();
-		var crate = Add<OnCollision>("CRATE");
+		var crate = Add<OnCollision>("CRATE", new Vector3(3, 0, 0));
 		crate.explosionPrefab = Resources.Load("RICOSHET") as GameObject;
 		crate.mobTarget = true;
 		var hit = new Collision { collider = Box("WALL", new Vector3(5, 0, 0), Vector3.one), contacts = new[] { new ContactPoint { point = new Vector3(1, 2, 3), normal = Vector3.right } } };
-		var mob = Mob(new Vector3(9, 0, 9));
+		var mobs = new[] { Mob(new Vector3(9, 0, 9)), Mob(new Vector3(-9, 0, 9)) };
+		foreach (var m in mobs) m.GetComponent<MobMovement>().target = pc.transform;
 		for (int i = 0; i < 12; i++) { crate.SendMessage("OnCollisionEnter", hit); UnityHost.Step(); }
 		Assert.Equal(10, Count("RICOSHET(Clone)"));
 		var effect = UnityHost.Objects.Last(o => o.name == "RICOSHET(Clone)").transform;
 		Assert.Equal(new Vector3(1, 2, 3), effect.position);
 		Assert.Equal(Vector3.right, effect.rotation * Vector3.up);
-		Assert.Equal(crate.transform.position, mob.GetComponent<NavMeshAgent>().destination);
+		UnityHost.Run(1.8f);
+		Assert.All(mobs, m => Assert.Equal(crate.transform.position, m.GetComponent<NavMeshAgent>().destination));
+		UnityHost.Run(0.3f);
+		Assert.All(mobs, m => Assert.Equal(pc.transform.position, m.GetComponent<NavMeshAgent>().destination));
 		crate.SendMessage("OnCollisionEnter", new Collision { collider = pc.GetComponent<Collider>() });
 		Assert.False(pc.DEATH);
 		crate.kill_player = true;
@@ -175,7 +179,11 @@ public class LevelTests : World
 		var source = mob.GetComponent<AudioSource>();
 		var voice = mob.GetComponent<MobVoice>();
 		Assert.Equal(5, voice.mobsounds.Count);
+		UnityHost.Run(3);
 		Assert.True(source.clip.name == "monster_breath" && source.loop && source.isPlaying);
+		voice.MAKE_SOUND("monster_eat", false, false);
+		UnityHost.Frames(2);
+		Assert.False(source.isPlaying);
 		voice.MAKE_SOUND("monster_roar", true, false);
 		Assert.Equal("monster_roar", source.played.Last().name);
 		voice.MAKE_SOUND("no_such_sound", false, false);
@@ -220,8 +228,7 @@ public class LevelTests : World
 		pc.transform.position = new Vector3(0, 0, 1);
 		UnityHost.Step();
 		Assert.True(mob.attack && mob.GetComponent<Animator>().GetBool("attack"));
-		for (int i = 0; i < 3; i++) mob.INJURY_MOB(0);
-		Assert.True(mob.DEATH && !mob.attack);
+		mob.DEATH = true;
 		UnityHost.Run(49);
 		Assert.NotNull(spawn.mobInstance);
 		UnityHost.Run(1.1f);

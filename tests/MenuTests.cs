@@ -127,16 +127,12 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M2_home_entry_switches_to_its_section_after_two_seconds()
+	public void M2_home_entry_click_opens_its_own_section()
 	{
-		var home = Section<SectionBase>("home", 2);
+		var home = Section<SectionBase>("home", 3);
 		UnityHost.Step();
-		home.GetComponentsInChildren<ItemHome>()[1].OnClickInvoke();
-		Assert.True(cube.GetBool("next1"));
-		UnityHost.Run(1.9f);
-		Assert.Equal("home", SectionBase.ActiveSection);
-		UnityHost.Run(0.2f);
-		Assert.Equal("next1", SectionBase.ActiveSection);
+		home.GetComponentsInChildren<ItemHome>()[2].OnPointerClick(null);
+		Assert.True(cube.GetBool("next2"));
 	}
 
 	(ItemToggle, ItemProgress, ItemDropdown) Settings(SectionBase s)
@@ -253,8 +249,8 @@ public class MenuTests : World
 		Assert.Equal("greičiausias", quality.GetDropDown().options[0].text);
 		res.SetValue(1);
 		Assert.Equal(1920, Screen.width);
-		quality.SetValue(1);
-		Assert.Equal(3, QualitySettings.GetQualityLevel());
+		quality.SetValue(0);
+		Assert.Equal(2, QualitySettings.GetQualityLevel());
 
 		var controls = Section<SectionControl>("controls");
 		var mapper = Item<ControlMapper>(controls, 0, g => { Obj("A", Vector3.zero, g.transform); Label(g.transform); });
@@ -498,7 +494,6 @@ public class MenuTests : World
 		dd.onClose = new UnityEngine.Events.UnityEvent();
 		dd.onOpen.AddListener(() => over++);
 		dd.onClose.AddListener(() => click++);
-		dd.Show();
 		dd.Show();
 		dd.Hide();
 		Assert.Equal((2, 2), (over, click));

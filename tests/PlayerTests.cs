@@ -297,6 +297,7 @@ public class PlayerTests : World
 		UnityHost.Step();
 		Assert.Equal("scene3", Application.loadedLevelName);
 		Assert.True(screen_UI.checkpoint_darken_screen && pc != null);
+		Follows(pc);
 		pc.SendMessage("OnTriggerEnter", Box("PREV_LVL", Vector3.zero, Vector3.one, true));
 		UnityHost.Step();
 		Assert.Equal("scene2h", Application.loadedLevelName);
@@ -333,6 +334,16 @@ public class PlayerTests : World
 		Assert.True(oldFloor == null && pc != null);
 		Assert.Equal("scene3", Application.loadedLevelName);
 		Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.sceneCount);
+		Follows(pc);
+	}
+
+	/// <summary>The camera came through the load and still follows the player.</summary>
+	static void Follows(PC pc)
+	{
+		pc.transform.position = new Vector3(20, 0, 20);
+		UnityHost.Step();
+		Assert.True(HackAndSlashCamera._myTransform != null);
+		Assert.InRange(Vector3.Distance(HackAndSlashCamera._myTransform.position, pc.transform.position), 1, 4);
 	}
 
 	[Fact]
@@ -397,11 +408,10 @@ public class PlayerTests : World
 	{
 		Level();
 		var pc = Player();
-		var lamp = Obj("LAMP", Vector3.zero, pc.transform);
-		lamp.AddComponent<SphereCollider>().isTrigger = true;
-		var light = lamp.AddComponent<Light>();
-		var beam = Obj("BEAM", Vector3.zero, lamp.transform);
-		lamp.AddComponent<FLASHLIGHT>();
+		var lamp = PC.myLight;
+		var light = lamp.GetComponent<Light>();
+		var beam = lamp.GetChild(0).gameObject;
+		Assert.Equal(pc.MYHEAD, lamp.parent);
 		Hold(3, KeyCode.F);
 		Assert.False(light.enabled || beam.activeSelf || screen_UI._light);
 		UnityHost.Step();
@@ -461,10 +471,17 @@ public class PlayerTests : World
 		Hold(1, new[] { KeyCode.Mouse1, KeyCode.Mouse0 });
 		Assert.Equal(2, mob.GetComponent<MobMovement>().health);
 		Assert.NotNull(Clone("BLOODsplash3"));
+		for (int i = 0; i < 2; i++) { Hold(2, KeyCode.Mouse1); Hold(1, new[] { KeyCode.Mouse1, KeyCode.Mouse0 }); }
+		Assert.True(mob.GetComponent<MobMovement>().DEATH && mob.GetComponent<Animator>().GetBool("death"));
 		Hold(1, KeyCode.Mouse1);
 		UnityHost.Step();
 		Assert.True(Played(gun.GetComponent<AudioSource>(), "pistol_unload"));
 		Assert.False(gun.GetComponent<LineRenderer>().enabled);
+		UnityHost.SetAxis("Mouse X", 22.5f);
+		UnityHost.Step();
+		UnityHost.SetAxis("Mouse X", 0);
+		Hold(2, KeyCode.Mouse1);
+		Assert.True(HackAndSlashCamera.pc_walk);
 	}
 
 	[Fact]

@@ -74,7 +74,7 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		public static string[] names => new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-		static int level = 3;
+		internal static int level = 3;
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Math.Max(0, Math.Min(index, names.Length - 1)); }
 		public static int GetQualityLevel() => level;
 	}

@@ -69,6 +69,7 @@ namespace UnityEngine
 			Time.time = Time.timeSinceLevelLoad = Time.realTime = 0; Time.timeScale = 1; Time.frameCount = 0;
 			QuitRequested = false; SceneLoaded = null; AudioListener.volume = 1;
 			Screen.lockCursor = false; Cursor.visible = true;
+			Screen.width = 1280; Screen.height = 720; QualitySettings.level = 3;
 			EventSystems.EventSystem.current = null;
 			PlayerPrefs.Reload();
 		}
