@@ -26,5 +26,5 @@ while ((line = Console.ReadLine()) != null)
 	foreach (var key in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
 		UnityHost.Press(Enum.Parse<KeyCode>(key, true));
 	UnityHost.Step();
-	Console.WriteLine($"speed {anim.GetFloat("speed"):F3}  strafe {anim.GetFloat("strafe"):F3}  bullets {GUN.bullets}  flashlight {(screen_UI._light ? "on" : "off")}");
+	Console.WriteLine($"speed {anim.GetFloat("speed"):F3}  strafe {anim.GetFloat("strafe"):F3}  flashlight {(screen_UI._light ? "on" : "off")}");
 }

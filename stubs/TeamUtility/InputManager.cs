@@ -99,7 +99,6 @@ namespace TeamUtility.IO
 		public static bool GetButton(string name, PlayerID player) => Axis(name, player)?.Held(UnityEngine.Input.GetKey) ?? false;
 		public static bool GetButtonDown(string name) => GetButtonDown(name, PlayerID.One);
 		public static bool GetButtonDown(string name, PlayerID player) => Axis(name, player)?.Held(UnityEngine.Input.GetKeyDown) ?? false;
-		public static bool GetButtonUp(string name) => GetButtonUp(name, PlayerID.One);
 		public static bool GetButtonUp(string name, PlayerID player) => Axis(name, player)?.Held(UnityEngine.Input.GetKeyUp) ?? false;
 		public static float GetAxis(string name) => GetAxis(name, PlayerID.One);
 		public static float GetAxis(string name, PlayerID player) => Axis(name, player)?.Value() ?? 0;

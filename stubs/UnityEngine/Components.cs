@@ -109,7 +109,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point, normal;
-		public float distance;
 		public Collider collider;
 		public Transform transform => collider?.transform;
 		public Rigidbody rigidbody => collider?.attachedRigidbody;
@@ -145,7 +144,7 @@ namespace UnityEngine
 					if (r.HasValue && r.Value.t <= best)
 					{
 						best = r.Value.t; found = true;
-						hit = new RaycastHit { point = origin + d * best, normal = r.Value.normal, distance = best, collider = c };
+						hit = new RaycastHit { point = origin + d * best, normal = r.Value.normal, collider = c };
 					}
 				}
 			}
@@ -155,10 +154,9 @@ namespace UnityEngine
 
 	public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
 
-	public struct AnimatorStateInfo { public int nameHash, fullPathHash, shortNameHash; }
+	public struct AnimatorStateInfo { public int nameHash; }
 
-	public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
-	public class AnimatorControllerParameter { public string name; public AnimatorControllerParameterType type; }
+	public class AnimatorControllerParameter { public string name; }
 
 	public class Animator : Behaviour
 	{
@@ -169,22 +167,20 @@ namespace UnityEngine
 		Dictionary<AvatarIKGoal, (Vector3 pos, float pw, Quaternion rot, float rw)> ik = new Dictionary<AvatarIKGoal, (Vector3, float, Quaternion, float)>();
 		int state;
 		public Vector3 lookAtPosition { get; private set; }
-		public float lookAtWeight { get; private set; }
 
 		public static int StringToHash(string name) { unchecked { int h = (int)2166136261; foreach (char ch in name) h = (h ^ ch) * 16777619; return h; } }
 		public void Play(string stateName) { state = StringToHash(stateName); }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { nameHash = state, fullPathHash = state, shortNameHash = state };
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { nameHash = state };
 		public bool IsInTransition(int layer) => false;
 		public AnimatorControllerParameter[] parameters =>
-			bools.Keys.Select(n => new AnimatorControllerParameter { name = n, type = AnimatorControllerParameterType.Bool })
-			.Concat(floats.Keys.Select(n => new AnimatorControllerParameter { name = n, type = AnimatorControllerParameterType.Float })).ToArray();
+			bools.Keys.Concat(floats.Keys).Select(n => new AnimatorControllerParameter { name = n }).ToArray();
 		public void SetBool(string name, bool v) { bools[name] = v; }
 		public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
 		public void SetFloat(string name, float v) { floats[name] = v; }
 		public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0;
 		public void SetLayerWeight(int layer, float w) { layers[layer] = w; }
 		public float GetLayerWeight(int layer) => layers.TryGetValue(layer, out float w) ? w : layer == 0 ? 1 : 0;
-		public void SetLookAtWeight(float weight, float body = 0, float head = 1, float eyes = 0, float clamp = 0.5f) { lookAtWeight = weight; }
+		public void SetLookAtWeight(float weight, float body = 0, float head = 1, float eyes = 0, float clamp = 0.5f) { }
 		public void SetLookAtPosition(Vector3 p) { lookAtPosition = p; }
 		public void SetIKPositionWeight(AvatarIKGoal g, float w) { var v = IK(g); v.pw = w; ik[g] = v; }
 		public void SetIKPosition(AvatarIKGoal g, Vector3 p) { var v = IK(g); v.pos = p; ik[g] = v; }

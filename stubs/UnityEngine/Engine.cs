@@ -45,7 +45,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string persistentDataPath => Environment.GetEnvironmentVariable("UNITY_STUB_DATA") ?? Path.Combine(Path.GetTempPath(), "unity-stub-data");
-		public static bool isPlaying => true;
 		public static int loadedLevel => SceneManagement.SceneManager.GetActiveScene().buildIndex;
 		public static string loadedLevelName => SceneManagement.SceneManager.GetActiveScene().name;
 		public static void LoadLevel(int index) => SceneManagement.SceneManager.LoadScene(index);

@@ -119,10 +119,8 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		[Serializable] public class SliderEvent : UnityEvent<float> { }
-		public SliderEvent onValueChanged = new SliderEvent();
 		[SerializeField] float m_Value;
-		public float value { get => m_Value; set { float v = Mathf.Clamp01(value); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); } }
+		public float value { get => m_Value; set => m_Value = Mathf.Clamp01(value); }
 	}
 
 	public class Scrollbar : Selectable
@@ -138,7 +136,6 @@ namespace UnityEngine.UI
 		[Serializable] public class OptionData { public string text; }
 		[Serializable] public class DropdownEvent : UnityEvent<int> { }
 		public DropdownEvent onValueChanged = new DropdownEvent();
-		public RectTransform template;
 		public List<OptionData> options = new List<OptionData>();
 		[SerializeField] int m_Value;
 		GameObject list;
@@ -149,10 +146,10 @@ namespace UnityEngine.UI
 		}
 		public void RefreshShownValue() { }
 		/// <summary>Opens the option list.</summary>
-		public void Show() { if (list == null) list = CreateDropdownList(template != null ? template.gameObject : null); }
+		public void Show() { if (list == null) list = CreateDropdownList(null); }
 		/// <summary>Closes the option list.</summary>
 		public void Hide() { if (list != null) { DestroyDropdownList(list); list = null; } }
-		protected virtual GameObject CreateDropdownList(GameObject template) => template != null ? Instantiate(template) : new GameObject("Dropdown List");
+		protected virtual GameObject CreateDropdownList(GameObject template) => new GameObject("Dropdown List");
 		protected virtual void DestroyDropdownList(GameObject dropdownList) => Destroy(dropdownList);
 	}
 
