@@ -440,6 +440,9 @@ public class PlayerTests : World
 		return g;
 	}
 
+	/// <summary>Aims for two frames, then pulls the trigger once while aiming.</summary>
+	static void AimAndShoot() { Hold(2, KeyCode.Mouse1); Hold(1, new[] { KeyCode.Mouse1, KeyCode.Mouse0 }); }
+
 	[Fact]
 	public void P17_pistol_aims_and_shoots_with_effects_by_tag()
 	{
@@ -457,21 +460,18 @@ public class PlayerTests : World
 		Assert.Equal(wall.transform, Clone("RICOSHET").transform.parent);
 		Assert.NotNull(Clone("SMOKE_TRAIL"));
 		wall.tag = "metal";
-		Hold(2, KeyCode.Mouse1);
-		Hold(1, new[] { KeyCode.Mouse1, KeyCode.Mouse0 });
+		AimAndShoot();
 		Assert.Equal(wall.transform, Clone("METAL_SPARKS").transform.parent);
 		wall.tag = "glas";
-		Hold(2, KeyCode.Mouse1);
-		Hold(1, new[] { KeyCode.Mouse1, KeyCode.Mouse0 });
+		AimAndShoot();
 		Assert.True(wall == null && Clone("GLAS_CRACK") != null);
 		var line = gun.GetComponent<LineRenderer>();
 		var ahead = line.GetPosition(0) + (line.GetPosition(1) - line.GetPosition(0)).normalized * 4 - Vector3.up;
 		var mob = UnityEngine.Object.Instantiate(Resources.Load("MOB") as GameObject, ahead, Quaternion.identity);
-		Hold(2, KeyCode.Mouse1);
-		Hold(1, new[] { KeyCode.Mouse1, KeyCode.Mouse0 });
+		AimAndShoot();
 		Assert.Equal(2, mob.GetComponent<MobMovement>().health);
 		Assert.NotNull(Clone("BLOODsplash3"));
-		for (int i = 0; i < 2; i++) { Hold(2, KeyCode.Mouse1); Hold(1, new[] { KeyCode.Mouse1, KeyCode.Mouse0 }); }
+		for (int i = 0; i < 2; i++) AimAndShoot();
 		Assert.True(mob.GetComponent<MobMovement>().DEATH && mob.GetComponent<Animator>().GetBool("death"));
 		Hold(1, KeyCode.Mouse1);
 		UnityHost.Step();
