@@ -44,6 +44,13 @@ public class HudTests : World
 	[Fact]
 	public void H2_pause_menu_opens_saves_and_navigates()
 	{
+		Level("menu");
+		var menu = Object.Instantiate(Resources.Load("SCREEN_UI") as GameObject).GetComponent<screen_UI>();
+		UnityHost.Step();
+		menu.sencivitySlider.value = 0.75f;
+		Hold(2, KeyCode.Mouse0);
+		UnityHost.Step();
+		Assert.Equal(0.75f, PlayerPrefs.GetFloat("snc"));
 		Level();
 		var pc = Player();
 		UnityHost.Step();

@@ -457,8 +457,11 @@ public class InteractTests : World
 		var prompt = PromptOf(lever);
 		Assert.Equal(30, prompt.GetComponent<SphereCollider>().radius);
 		var exit = Box("EXIT", Vector3.zero, Vector3.one, true);
+		StayHolding(lever, 1);
 		lever.SendMessage("OnTriggerStay", exit);
 		lever.SendMessage("OnTriggerExit", exit);
+		Stay(lever, Body, 1);
+		Assert.False(Anim.GetBool("traukia"));
 		prompt.SendMessage("OnTriggerEnter", Body);
 		Assert.True(Showing(prompt) && prompt.type == NotificationType.Normal);
 		prompt.SendMessage("OnTriggerExit", Body);

@@ -250,7 +250,7 @@ public class MenuTests : World
 		res.SetValue(1);
 		Assert.Equal(1920, Screen.width);
 		quality.SetValue(0);
-		Assert.Equal(2, QualitySettings.GetQualityLevel());
+		Assert.Equal(0, QualitySettings.GetQualityLevel());
 
 		var controls = Section<SectionControl>("controls");
 		var mapper = Item<ControlMapper>(controls, 0, g => { Obj("A", Vector3.zero, g.transform); Label(g.transform); });
@@ -342,7 +342,7 @@ public class MenuTests : World
 	[Fact]
 	public void M10_axis_and_button_scans_and_timeout()
 	{
-		Controls(out var mapper, ControlMapper.BindType.MouseAxis, "Horizontal");
+		var controls = Controls(out var mapper, ControlMapper.BindType.MouseAxis, "Horizontal");
 		mapper.BindKey();
 		UnityHost.SetAxis("Mouse Y", 1);
 		UnityHost.Frames(2);
@@ -360,7 +360,7 @@ public class MenuTests : World
 		Assert.Equal(KeyCode.Joystick1Button3, InputManager.GetAxisConfiguration(PlayerID.One, "Horizontal").negative);
 		mapper.BindKey();
 		UnityHost.Run(1.1f);
-		Assert.False(cube.GetBool("popup"));
+		Assert.False(cube.GetBool("popup") || controls.locked);
 		Assert.Equal(KeyCode.Joystick1Button3, InputManager.GetAxisConfiguration(PlayerID.One, "Horizontal").negative);
 		mapper.actionName = "Jump:alt";
 		Assert.Equal("Jump", mapper.GetActionName());

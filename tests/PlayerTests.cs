@@ -106,6 +106,7 @@ public class PlayerTests : World
 		pc.transform.position = new Vector3(2, 2, 1);
 		Hold(10, KeyCode.W);
 		Assert.False(Anim(pc).GetBool("lader"));
+		UnityHost.Run(1.3f);
 		Assert.Equal(new Vector3(2, 5, 2), pc.transform.position);
 	}
 

@@ -63,6 +63,7 @@ public class GUN : MonoBehaviour
 				RELOAD();
 
 				magnitude = 0;
+				if (!InputManager.GetButton ("Fire1", PlayerID.One)) shootswich = false;
 
 				if(InputManager.GetAxis ("Horizontal", PlayerID.One) != 0 || InputManager.GetAxis ("Vertical", PlayerID.One) != 0)
 				{
@@ -151,8 +152,8 @@ public class GUN : MonoBehaviour
 							laserpoint.transform.rotation = Quaternion.LookRotation(_ray.normal);
 							if (InputManager.GetButton ("Fire1", PlayerID.One))
 							{
-								// shootswich allows one shot per Fire1 press; it is reset only
-								// when the button is released while the ray still hits.
+								// shootswich allows one shot per Fire1 press; it is reset
+								// whenever the button is up.
 								if(!_pc_anim.DEATH && _ray.collider.tag != "imortal" && !shootswich)
 								{
 								// The hack sound plays on every trigger pull, including with an
@@ -163,9 +164,8 @@ public class GUN : MonoBehaviour
 									if(bullets > 0)
 									{
 									float rand_ = Random.RandomRange(-0.01f, 0.01f);
-									// Each shot nudges pitch by up to ±0.01 with no reset, so
-									// pitch can drift over many shots.
-									transform.GetComponent<AudioSource> ().pitch = transform.GetComponent<AudioSource> ().pitch + rand_;
+									// Each shot sets pitch within ±0.01 of 1.
+									transform.GetComponent<AudioSource> ().pitch = 1f + rand_;
 									transform.GetComponent<AudioSource> ().PlayOneShot (
 										Resources.Load ("Sound/pistol_shot") as AudioClip);
 
@@ -257,9 +257,8 @@ public class GUN : MonoBehaviour
 								}
 						}
 
-									// Runs on every unblocked pull, so bullets keep decreasing
-									// below zero on empty pulls.
-									BULLET_COUNT ();
+									// Counts only shots fired, so an empty pull leaves bullets at zero.
+									if (bullets > 0) BULLET_COUNT ();
 
 
 

@@ -131,9 +131,7 @@ public class ItemDropdown : ItemSaved {
         }
         if (isQuality)
         {
-            // Dropdown index 0 selects quality level 2, so the two lowest levels are never chosen
-            // from here.
-            QualitySettings.SetQualityLevel(val+2,true);
+            QualitySettings.SetQualityLevel(val,true);
         }
         if (isJoystickType)
         {

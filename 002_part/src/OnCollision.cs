@@ -32,9 +32,8 @@ public class OnCollision : MonoBehaviour {
 		GameObject explos = Instantiate(explosionPrefab, pos,rot)as GameObject;
 			spawned.Add(explos);
 
-			// Removing while counting up skips the entry after each removed one, so some destroyed
-			// effects may stay listed.
-			for(int p =0;p < spawned.Count;p++)
+			// Counting down, so a removal does not skip the entry after it.
+			for(int p = spawned.Count-1;p >= 0;p--)
 			{
 				if(spawned[p] == null )
 				{

@@ -883,7 +883,6 @@ if(lader_exit_pos_timer<1f){
 	lader_exit_pos_timer+=Time.deltaTime/1.3f;
 	lader = null;
 	anim.SetBool ("lader", false);
-	lader_exit_pos_timer = 1f;
 	transform.position = Vector3.Lerp(transform.position,lader_exit_pos,lader_exit_pos_timer);
 	transform.rotation =  Quaternion.Lerp(exit_lader_startlook,exit_lader_look,lader_exit_pos_timer);
 }

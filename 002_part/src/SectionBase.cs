@@ -57,7 +57,7 @@ public class SectionBase : MonoBehaviour {
 		if (TeamUtility.IO.InputManager.GetAxis ("Vertical", TeamUtility.IO.PlayerID.One) == 0)
 			_glich = false;
 
-		if (TeamUtility.IO.InputManager.GetKeyDown(TeamUtility.IO.InputManager.GetAxisConfiguration(TeamUtility.IO.PlayerID.One, "Submit").positive))
+		if (items.Length > 0 && TeamUtility.IO.InputManager.GetKeyDown(TeamUtility.IO.InputManager.GetAxisConfiguration(TeamUtility.IO.PlayerID.One, "Submit").positive))
 			items [ActiveIndex].OnClickInvoke ();
 
 		// Cancel from "controls" returns to "settings" after 0.5 s; from anywhere else it goes

@@ -13,8 +13,8 @@ public class SectionControl : SectionBase {
 	}
 
 	public void ShowPopup(bool show = true){
-		// Locks navigation while the rebind popup is open; HidePopup unlocks it.
-		locked = true;
+		// Locks navigation while the rebind popup is open; closing it here or in HidePopup unlocks it.
+		locked = show;
 		cubeAnimator.SetBool ("popup", show);
 	}
 

@@ -68,7 +68,7 @@ public class ShaderSwitcher : MonoBehaviour {
     {
         MeshRenderer[] main = g.GetComponents<MeshRenderer>();
         MeshRenderer[] child = g.GetComponentsInChildren<MeshRenderer>();
-        MeshRenderer[] mesh = main.Concat<MeshRenderer>(child).ToArray<MeshRenderer>();
+        MeshRenderer[] mesh = main.Concat<MeshRenderer>(child).Distinct().ToArray<MeshRenderer>();
         return mesh;
     }
 

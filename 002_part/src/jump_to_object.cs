@@ -59,6 +59,7 @@ public class jump_to_object : MonoBehaviour {
 			// Also destroyed as soon as the player dies.
 			if (Application.loadedLevelName == this.destroyOnLevel || 
 				PC._mytransform.GetComponent<PC> ().DEATH) {//provera za destroy
+				Destroy (notification);
 				Destroy (this.gameObject);
 			}
 

@@ -50,6 +50,8 @@ public class lights_ON : MonoBehaviour {
 			if(l.type != LightType.Directional)
 				l.intensity = 0f;
 		}
+		foreach(Transform i in I_mat)
+			i.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.black);
 	}
 	
 	public void Lights_ON(bool on){

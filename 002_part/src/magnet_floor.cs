@@ -38,6 +38,7 @@ public class magnet_floor : MonoBehaviour {
 				}
 				_rotation = col.transform.rotation;
 				obj = col.transform;
+				lrp = 0;
 			}
 
 		}
@@ -51,8 +52,7 @@ public class magnet_floor : MonoBehaviour {
 					// posFix also centres the battery on the tile in X/Z, keeping its height.
 					obj.position = new Vector3 (transform.position.x, obj.position.y, transform.position.z);
 				}
-				// lrp is never reset, so a second battery entering later snaps straight to the
-				// tile and is released on the next frame.
+				// lrp restarts at each capture, so every battery turns over one second.
 				if (lrp > 1) {
 					obj = null;
 				}

@@ -161,8 +161,8 @@ public class moving_object : MonoBehaviour {
 					}
 				}
 				RaycastHit hit;
-				// Direction length doesn't limit the ray, so this raycast is unbounded downward.
-				if(Physics.Raycast(transform.GetChild(2).position,Vector3.down*3, out hit)){
+				// Looks for a socket up to 3 units below.
+				if(Physics.Raycast(transform.GetChild(2).position,Vector3.down, out hit, 3)){
 					print(hit.collider.name);
 					if(hit.collider.name.Contains("LIZDAS")){
 						lizdas = hit.collider.transform;

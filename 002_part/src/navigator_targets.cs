@@ -27,9 +27,8 @@ public class navigator_targets : MonoBehaviour {
 
 
 		if(targets.Count>0){
-			for(int i = 0; i<targets.Count;i++){
-				// Removing inside a forward loop skips the element after each removal. Those are
-				// caught on a later frame.
+			for(int i = targets.Count-1; i>=0;i--){
+				// Counting down, so a removal does not skip the element after it.
 				if(targets[i] == null || targets[i].GetComponent<MobMovement>().DEATH || targets[i].GetComponent<MobMovement>().attack){
 					targets.RemoveAt(i);
 				}
@@ -47,8 +46,7 @@ public class navigator_targets : MonoBehaviour {
 	}
 	 void SortTargetdByDistance(){
 		targets.Sort(delegate(Transform t1, Transform t2) {
-			// Null entries compare as equal, so they can sit anywhere in the order. Update's null
-			// check guards index 0.
+			// Null entries compare as equal; Update removes them before sorting.
 			if(t1!=null && t2!=null){
 				int i = Vector3.Distance (t1.position, pc.position).CompareTo (Vector3.Distance (t2.position, pc.position));
 				return i;

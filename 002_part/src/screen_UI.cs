@@ -432,7 +432,7 @@ public class screen_UI : MonoBehaviour {
 			AudioListener.volume = _scrollbar.value;
 		}
 
-		if (sencivitySlider != null) {	
+		if (sencivitySlider != null && HackAndSlashCamera._myTransform != null) {	
 		  HackAndSlashCamera._myTransform.GetComponent<HackAndSlashCamera>().xSpeed = sencivitySlider.value * 400;
 		}
 
@@ -445,7 +445,7 @@ public class screen_UI : MonoBehaviour {
 			if (_scrollbar != null) {
 				PlayerPrefs.SetFloat ("vol", _scrollbar.value);
 			}
-			if (HackAndSlashCamera._myTransform != null) {
+			if (sencivitySlider != null) {
 				PlayerPrefs.SetFloat ("snc", sencivitySlider.value);
 			}
 		}

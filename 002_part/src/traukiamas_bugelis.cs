@@ -113,7 +113,10 @@ public class traukiamas_bugelis : MonoBehaviour {
         if(col.name == "EXIT")
         {
             notification.GetComponent<NotificationController>().Disable();
-            transform.GetComponent<AudioSource>().Stop();
+            if (transform.GetComponent<AudioSource>() != null)
+            {
+                transform.GetComponent<AudioSource>().Stop();
+            }
             traukimas = false;
             if (pc != null)
             {
