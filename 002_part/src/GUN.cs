@@ -266,7 +266,6 @@ public class GUN : MonoBehaviour
 
                                     }
                                 }
-							else{ shootswich = false;}
 						}
                         else
                         {
