@@ -1,17 +1,10 @@
-using System;
 using UnityEngine;
 
-[Serializable]
-public partial class UVScroller_water : MonoBehaviour
+public class UVScroller_water : MonoBehaviour
 {
-	public float scrollSpeed;
+	public float scrollSpeed = 0.1f;
 
-	public UVScroller_water()
-	{
-		scrollSpeed = 0.1f;
-	}
-
-	public virtual void Update()
+	void Update()
 	{
 		if (GetComponent<Renderer>().isVisible)
 		{
@@ -20,14 +13,10 @@ public partial class UVScroller_water : MonoBehaviour
 			var offset = Time.time * scrollSpeed;
 			var material = GetComponent<Renderer>().material;
 			// HasProperty checks let one script serve shaders lacking some of these textures.
-			if (material.HasProperty("_MainTex")) material.SetTextureOffset("_MainTex", new Vector2(offset * 0.5f, offset * 1));
+			if (material.HasProperty("_MainTex")) material.SetTextureOffset("_MainTex", new Vector2(offset * 0.5f, offset));
 			if (material.HasProperty("_HeightTex")) material.SetTextureOffset("_HeightTex", new Vector2(offset / 2, offset));
-			if (material.HasProperty("_FoamTex")) material.SetTextureOffset("_FoamTex", new Vector2(offset * 0.1f, -offset / 1));
-			if (material.HasProperty("_BumpMap")) material.SetTextureOffset("_BumpMap", new Vector2(offset / 4, offset * 1));
+			if (material.HasProperty("_FoamTex")) material.SetTextureOffset("_FoamTex", new Vector2(offset * 0.1f, -offset));
+			if (material.HasProperty("_BumpMap")) material.SetTextureOffset("_BumpMap", new Vector2(offset / 4, offset));
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }
