@@ -145,7 +145,7 @@ public class GUN : MonoBehaviour
 
 							if(laserpoint == null)
 							{
-								laserpoint = Instantiate(Resources.Load("LASERPOINT") as GameObject) as GameObject;
+								laserpoint = Instantiate(Resources.Load("LASERPOINT") as GameObject);
 							}
 							laserpoint.SetActive (true);
 							laserpoint.transform.position = _ray.point;
@@ -376,7 +376,7 @@ public class GUN : MonoBehaviour
 
 					// A new magazine model is fitted at the fixed local offset to replace the
 					// dropped one.
-					GameObject mgz_clone = Instantiate(Resources.Load("MAGAZINAS_PISTOL")as GameObject) as GameObject;
+					GameObject mgz_clone = Instantiate(Resources.Load("MAGAZINAS_PISTOL")as GameObject);
 					mgz_clone.transform.parent = magazine_pos;
 					mgz_clone.transform.localPosition = mgz_pos;
 					mgz_clone.transform.localEulerAngles = Vector3.zero;

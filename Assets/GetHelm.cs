@@ -28,7 +28,7 @@ public class GetHelm : MonoBehaviour
 		{
 			notification = Instantiate(Resources.Load("NOTIFICATION") as GameObject,
 			                           transform.GetChild(0).position,
-			                           transform.GetChild(0).rotation) as GameObject;
+			                           transform.GetChild(0).rotation);
 		}
 			notification.GetComponent<NotificationController>().key = "Fire1";
 		// The prompt's trigger radius grows by 7 so it appears well before the player reaches the

@@ -18,7 +18,7 @@ public class HAND : MonoBehaviour
 		{
 			notification = Instantiate(Resources.Load("NOTIFICATION") as GameObject,
 			                              transform.position,
-			                              Quaternion.identity) as GameObject;
+			                              Quaternion.identity);
 
 			notification.transform.parent = transform;
 		}

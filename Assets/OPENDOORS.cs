@@ -35,7 +35,7 @@ public class OPENDOORS : MonoBehaviour
 			if(notification == null)
 			{
 				// One notification is spawned per switch; its trigger radius is widened by 4.
-				notification = Instantiate(Resources.Load("NOTIFICATION") as GameObject,transform.position,transform.rotation)as GameObject;
+				notification = Instantiate(Resources.Load("NOTIFICATION") as GameObject,transform.position,transform.rotation);
 			}
 			if(notif_get_parent)
 			{
@@ -138,7 +138,7 @@ public class OPENDOORS : MonoBehaviour
 							// point.
 							if(kranas.lulka.position.y > kranas.lulka_up.position.y - 0.1f)
 							{
-							((LULKA)kranas.GetComponent("LULKA")).bugelis_scrpt.start = true;
+							kranas.GetComponent<LULKA>().bugelis_scrpt.start = true;
 							col.transform.parent = transform.parent;
 							}
 

@@ -29,7 +29,7 @@ public class OnCollision : MonoBehaviour {
 		
 		Vector3 pos = contact.point;
 		
-		GameObject explos = Instantiate(explosionPrefab, pos,rot)as GameObject;
+		GameObject explos = Instantiate(explosionPrefab, pos,rot);
 			spawned.Add(explos);
 
 			// Counting down, so a removal does not skip the entry after it.

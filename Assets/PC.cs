@@ -1090,7 +1090,7 @@ if(lader_exit_pos_timer<1f){
 												if (hit.collider.tag == "Enemy") {
 
 														hit.transform.GetComponent<MobMovement>().punch_from_back=2f;
-														_PUNCH = (hit.transform);
+														_PUNCH = hit.transform;
 
 												} else {
 													HIT_WALL = hit.transform;
@@ -1098,7 +1098,7 @@ if(lader_exit_pos_timer<1f){
 										}
 										if(!anim.GetBool("punch")){
 											punch_timer = 4f;
-											anim.GetComponent <Animator>().SetBool ("punch",true);
+											anim.SetBool ("punch",true);
 										}
 
 								}
@@ -1175,7 +1175,7 @@ if(lader_exit_pos_timer<1f){
 					if(metalsparks==null){
 					metalsparks = Resources.Load("METAL_SPARKS") as GameObject;
 					}
-					GameObject A = (GameObject)Instantiate(metalsparks,right_hand.position,Quaternion.identity);
+					GameObject A = Instantiate(metalsparks,right_hand.position,Quaternion.identity);
 					Destroy(A.transform.GetChild(0).gameObject);
 				A.GetComponent<AudioSource>().pitch+=1;
 				HackAndSlashCamera.shake = 0.2f;

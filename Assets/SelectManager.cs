@@ -247,7 +247,7 @@ public class SelectManager : MonoBehaviour {
 	public void BindKey(ControlMapper mapper) {
 		ShowPopup (true);
 		// Any type other than positive rebinds the negative key.
-		bool positive = (mapper.type == ControlMapper.CMType.positive ? true : false);
+		bool positive = mapper.type == ControlMapper.CMType.positive;
 		string _action = mapper.actionName;
 
 		// Scans up to 10 s; KeyCode.None closes the popup without changing the binding.

@@ -28,7 +28,7 @@ public class SpecialAccess : MonoBehaviour  {
         if (notification == null)
         {
             // Parented to the prop so the notice follows it and is destroyed along with it.
-            notification = (GameObject)Instantiate(Resources.Load("NOTIFICATION") as GameObject, transform.position, Quaternion.identity);
+            notification = Instantiate(Resources.Load("NOTIFICATION") as GameObject, transform.position, Quaternion.identity);
             notification.transform.parent = transform;
         }
     }

@@ -67,7 +67,7 @@ public class jump_to_object : MonoBehaviour {
 
 				if(notification == null){
 				
-				notification = Instantiate((Resources.Load("NOTIFICATION") as GameObject), transform.position, Quaternion.identity);
+				notification = Instantiate(Resources.Load("NOTIFICATION") as GameObject, transform.position, Quaternion.identity);
 
 					notification.transform.GetComponent<SphereCollider>().radius = 15.0f;
 					notification.transform.GetComponent<NotificationController>().Show(true);

@@ -27,7 +27,7 @@ public class lulka_handle : MonoBehaviour {
 		if (notification == null) {
 			// The prompt is spawned at the first child, which also serves as the right-hand IK
 			// target. The first two children therefore have to exist.
-			notification = Instantiate (Resources.Load ("NOTIFICATION") as GameObject, transform.GetChild (0).position, Quaternion.identity) as GameObject;
+			notification = Instantiate (Resources.Load ("NOTIFICATION") as GameObject, transform.GetChild (0).position, Quaternion.identity);
 			notification.transform.parent = transform;
 		}
 		if (krovinys != null) {

@@ -43,7 +43,7 @@ public class moving_object : MonoBehaviour {
 	public float _Z;
 	void Start () {
 		if (notification == null) {
-			notification = Instantiate (Resources.Load ("NOTIFICATION") as GameObject)as GameObject;
+			notification = Instantiate (Resources.Load ("NOTIFICATION") as GameObject);
 			notification.transform.parent = transform;
 			// The prompt's own trigger is switched off so it doesn't fire this object's or the
 			// player's trigger callbacks.

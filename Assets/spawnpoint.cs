@@ -34,7 +34,7 @@ public class spawnpoint : MonoBehaviour {
         Timer -= Time.deltaTime;
         if (Timer < 0 && mobInstance == null)
         {
-            GameObject MOBii = Instantiate(MOB, transform.position, transform.rotation) as GameObject;
+            GameObject MOBii = Instantiate(MOB, transform.position, transform.rotation);
             if (target != null)
             {
                 // The mob prefab must carry MobMovement.
