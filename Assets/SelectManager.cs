@@ -59,7 +59,7 @@ public class SelectManager : MonoBehaviour {
 		if (TeamUtility.IO.InputManager.GetKeyDown(TeamUtility.IO.InputManager.GetAxisConfiguration(TeamUtility.IO.PlayerID.One, "Submit").positive)) {
 			SelectItem item = select_items [select_index];
 			if (item.onSelect != null)
-				select_items [select_index].onSelect.Invoke ();
+				item.onSelect.Invoke ();
 		}
 
 		if (TeamUtility.IO.InputManager.GetKeyDown(TeamUtility.IO.InputManager.GetAxisConfiguration(TeamUtility.IO.PlayerID.One, "Cancel").positive)){

@@ -68,8 +68,7 @@ public class ShaderSwitcher : MonoBehaviour {
     {
         MeshRenderer[] main = g.GetComponents<MeshRenderer>();
         MeshRenderer[] child = g.GetComponentsInChildren<MeshRenderer>();
-        MeshRenderer[] mesh = main.Concat<MeshRenderer>(child).Distinct().ToArray<MeshRenderer>();
-        return mesh;
+        return main.Concat(child).Distinct().ToArray();
     }
 
     void Remove2Materials()

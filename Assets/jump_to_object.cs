@@ -16,11 +16,6 @@ public class jump_to_object : MonoBehaviour {
 
 	public GameObject notification;
 
-	public jump_to_object(){
-
-
-	}
-
 	private Vector3 deadStop = Vector3.zero;
 
 	void Start() {

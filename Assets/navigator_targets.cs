@@ -48,8 +48,7 @@ public class navigator_targets : MonoBehaviour {
 		targets.Sort(delegate(Transform t1, Transform t2) {
 			// Null entries compare as equal; Update removes them before sorting.
 			if(t1!=null && t2!=null){
-				int i = Vector3.Distance (t1.position, pc.position).CompareTo (Vector3.Distance (t2.position, pc.position));
-				return i;
+				return Vector3.Distance (t1.position, pc.position).CompareTo (Vector3.Distance (t2.position, pc.position));
 			}	
 				return 0;
 
