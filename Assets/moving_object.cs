@@ -4,7 +4,8 @@ using TeamUtility.IO;
 /// <summary>
 /// Pushable battery. The player toggles pushing with Interact. The block follows the player at a
 /// height set by inAir.y + _air + _floor. A ray down from child 2 finding a "LIZDAS" collider locks
-/// it into that socket.
+/// it into that socket. Children 0 and 1 are the hand IK targets, and child 2 is the look and ray
+/// point.
 /// </summary>
 public class moving_object : MonoBehaviour {
 	public bool start;
@@ -19,9 +20,6 @@ public class moving_object : MonoBehaviour {
 	GameObject notification;
 	public int klapanai;
 	
-	/// <summary>
-	/// Needs children 0 and 1 as hand IK targets and child 2 as the look and ray point.
-	/// </summary>
 	bool exit = true;
 
 	private bool input_bug;

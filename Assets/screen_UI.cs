@@ -312,7 +312,7 @@ public class screen_UI : MonoBehaviour {
 		if (blood != null) {
 
 			// injury_PC is mapped onto 0..0.3 alpha, with full red at 5. Lerp clamps t, so larger
-			// values stay at 0.3. If injury_PC is an integer type, the division truncates.
+			// values stay at 0.3.
 			blood.color = Color.Lerp(new Color(1,0,0,0), new Color(1,0,0,0.3F), PC.injury_PC / 5);
 
 		}

@@ -104,7 +104,7 @@ public class sklende : MonoBehaviour {
             if (start)
             {
                 // Remembered so EXIT_SKLENDE can release this collider later.
-                PC = col.transform;
+                pc = col.transform;
                 // Each callback covers 10% of the remaining gap to the parent's pose.
                 col.transform.position = Vector3.Lerp(col.transform.position, transform.parent.position, 0.1f);
                 col.transform.rotation = Quaternion.Lerp(col.transform.rotation, transform.parent.rotation, 0.1f);
@@ -269,7 +269,7 @@ public class sklende : MonoBehaviour {
             }
         }
     }
-    private Transform PC;
+    private Transform pc;
     void OnTriggerExit(Collider col)
     {
         if (col.GetComponent<PC>() != null)
@@ -311,13 +311,13 @@ public class sklende : MonoBehaviour {
     void EXIT_SKLENDE()
     {
         notification.GetComponent<NotificationController>().Disable();
-        if (PC != null)
+        if (pc != null)
         {
             LOOP = false;
             start = false;
-            PC.GetComponent<PC>().handRotation = false;
-            PC.GetComponent<PC>().mylook = false;
-            PC.GetComponent<Animator>().SetBool("pasilenkes", false);
+            pc.GetComponent<PC>().handRotation = false;
+            pc.GetComponent<PC>().mylook = false;
+            pc.GetComponent<Animator>().SetBool("pasilenkes", false);
             reset = true; 
         }
     }
