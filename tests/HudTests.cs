@@ -10,7 +10,7 @@ public class HudTests : World
 	static T Part<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
 	[Fact]
-	public void H1_hud_shows_ammo_banners_eye_blood_and_hints()
+	public void Hud_shows_ammo_banners_eye_blood_and_hints()
 	{
 		Level();
 		var pc = Player();
@@ -42,7 +42,7 @@ public class HudTests : World
 	}
 
 	[Fact]
-	public void H2_pause_menu_opens_saves_and_navigates()
+	public void Pause_menu_opens_saves_and_navigates()
 	{
 		Level("menu");
 		var menu = Object.Instantiate(Resources.Load("SCREEN_UI") as GameObject).GetComponent<screen_UI>();
@@ -84,7 +84,7 @@ public class HudTests : World
 	}
 
 	[Fact]
-	public void H2_joystick_mode_and_the_way_back_to_the_menu()
+	public void Joystick_mode_and_the_way_back_to_the_menu()
 	{
 		Level();
 		var pc = Player();
@@ -102,7 +102,7 @@ public class HudTests : World
 	}
 
 	[Fact]
-	public void H3_fade_out_loads_the_next_level_and_fades_back_in()
+	public void Fade_out_loads_the_next_level_and_fades_back_in()
 	{
 		Level();
 		var pc = Player();
@@ -126,7 +126,7 @@ public class HudTests : World
 	}
 
 	[Fact]
-	public void H3_fade_without_a_player_stays_black()
+	public void Fade_without_a_player_stays_black()
 	{
 		Level();
 		var hud = Object.Instantiate(Resources.Load("SCREEN_UI") as GameObject).GetComponent<screen_UI>();
@@ -137,7 +137,7 @@ public class HudTests : World
 	}
 
 	[Fact]
-	public void H4_fps_counter_counts_and_draws_when_set()
+	public void Fps_counter_counts_and_draws_when_set()
 	{
 		Level();
 		var fps = Add<FPSDisplayScript>("FPS");

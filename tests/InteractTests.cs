@@ -15,7 +15,7 @@ public class InteractTests : World
 	void StayHolding(Component target, int frames, KeyCode key = KeyCode.E) => Stay(target, Body, frames, key);
 
 	[Fact]
-	public void I1_switch_fires_once_opens_doors_and_shows_the_text()
+	public void Switch_fires_once_opens_doors_and_shows_the_text()
 	{
 		Start();
 		var sw = Add<OPENDOORS>("SWITCH", new Vector3(1, 1, 0));
@@ -42,7 +42,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I1_lift_calls_crane_and_next_level_switches()
+	public void Lift_calls_crane_and_next_level_switches()
 	{
 		Start();
 		var lift = Add<LIFTAS>("LIFT", new Vector3(0, 0, 5));
@@ -94,7 +94,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I2_terminal_types_replies_then_loses_the_signal()
+	public void Terminal_types_replies_then_loses_the_signal()
 	{
 		Start("scene10");
 		var t = Terminal();
@@ -116,7 +116,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I2_terminal_language_and_scene_without_its_own_lines()
+	public void Terminal_language_and_scene_without_its_own_lines()
 	{
 		PlayerPrefs.SetInt("lang", 1);
 		Start("scene10");
@@ -127,7 +127,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I3_grab_pulls_the_object_into_the_hand()
+	public void Grab_pulls_the_object_into_the_hand()
 	{
 		Start();
 		var box = Obj("CRATE", new Vector3(0, 1, 1));
@@ -144,7 +144,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I4_helmet_suit_up_at_curve_markers()
+	public void Helmet_suit_up_at_curve_markers()
 	{
 		Start();
 		pc.HELM.SetActive(false);
@@ -181,7 +181,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I5_access_prop_is_taken_then_swaps_objects()
+	public void Access_prop_is_taken_then_swaps_objects()
 	{
 		Start();
 		var prop = Add<SpecialAccess>("KEYCARD", new Vector3(0, 1, 1));
@@ -212,7 +212,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I6_battery_is_pushed_and_plugs_into_its_socket()
+	public void Battery_is_pushed_and_plugs_into_its_socket()
 	{
 		Start("scene9a_remastered");
 		var battery = Battery(new Vector3(0, 0, 1));
@@ -241,7 +241,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I6_I7_battery_falls_without_a_floor_and_a_magnet_floor_holds_it()
+	public void Battery_falls_without_a_floor_and_a_magnet_floor_holds_it()
 	{
 		Start();
 		pc.transform.position = new Vector3(10, 0, 10);
@@ -283,7 +283,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I8_crank_drives_the_car_until_blocked_and_unloads_cargo()
+	public void Crank_drives_the_car_until_blocked_and_unloads_cargo()
 	{
 		Start();
 		var (crank, car) = Crank();
@@ -312,7 +312,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I9_cradle_moves_between_its_points_with_sounds()
+	public void Cradle_moves_between_its_points_with_sounds()
 	{
 		Start();
 		var crane = Add<pakelejas>("CRANE");
@@ -335,7 +335,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I10_crane_seat_picks_up_drops_and_exits()
+	public void Crane_seat_picks_up_drops_and_exits()
 	{
 		Start();
 		var drive = Add<BUGELIS>("RAIL_DRIVE", new Vector3(0, 0, 0));
@@ -385,7 +385,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I11_lever_pulled_to_25_degrees_unlocks_once()
+	public void Lever_pulled_to_25_degrees_unlocks_once()
 	{
 		Start("scene5a");
 		var lever = Lever(Obj("STAND", new Vector3(0, 0, 1)).transform).gameObject.AddComponent<richagas>();
@@ -420,7 +420,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I12_valve_counts_its_turns_and_finishes()
+	public void Valve_counts_its_turns_and_finishes()
 	{
 		Start("scene3c");
 		var valve = Valve(2);
@@ -434,7 +434,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I12_looping_valve_keeps_turning_outside_the_valve_scenes()
+	public void Looping_valve_keeps_turning_outside_the_valve_scenes()
 	{
 		Start();
 		var valve = Valve(2);
@@ -447,7 +447,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I13_I18_trolley_lever_and_its_prompt()
+	public void Trolley_lever_and_its_prompt()
 	{
 		Start();
 		var drive = Add<BUGELIS>("TROLLEY");
@@ -486,7 +486,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I14_climbing_grips_move_the_player_grip_by_grip()
+	public void Climbing_grips_move_the_player_grip_by_grip()
 	{
 		Start();
 		var grips = Add<jump_to_object>("GRIPS", new Vector3(0, 3, 2));
@@ -514,7 +514,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I15_I16_hide_zone_and_interference_zone()
+	public void Hide_zone_and_interference_zone()
 	{
 		PlayerPrefs.SetInt("lang", 2);
 		Start();
@@ -549,7 +549,7 @@ public class InteractTests : World
 	}
 
 	[Fact]
-	public void I17_lights_fade_on_along_their_curve()
+	public void Lights_fade_on_along_their_curve()
 	{
 		Start();
 		var room = Add<lights_ON>("ROOM_LIGHTS");

@@ -12,7 +12,7 @@ public class LevelTests : World
 	static int Count(string name) => UnityHost.Objects.Count(o => o.name == name);
 
 	[Fact]
-	public void L1_L11_death_zone_kills_and_a_fixed_door_stays()
+	public void Death_zone_kills_and_a_fixed_door_stays()
 	{
 		Level();
 		var pc = Player();
@@ -29,7 +29,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void L2_impacts_place_effects_keep_ten_draw_mobs_and_kill()
+	public void Impacts_place_effects_keep_ten_draw_mobs_and_kill()
 	{
 		Level();
 		var pc = Player();
@@ -56,7 +56,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void L3_train_drop_timer_kills_after_its_time()
+	public void Train_drop_timer_kills_after_its_time()
 	{
 		Level();
 		var pc = Player();
@@ -75,7 +75,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void L4_L5_level_end_and_falling_train_load_the_next_level()
+	public void Level_end_and_falling_train_load_the_next_level()
 	{
 		Level();
 		var pc = Player();
@@ -103,7 +103,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void L5_train_sound_without_a_collider_only_clears_the_fear()
+	public void Train_sound_without_a_collider_only_clears_the_fear()
 	{
 		Level();
 		var pc = Player();
@@ -117,7 +117,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void L6_camera_target_on_awake()
+	public void Camera_target_on_awake()
 	{
 		Level();
 		var pc = Player();
@@ -130,7 +130,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void L7_opening_cutscene_lands_the_prisoner_and_moves_on()
+	public void Opening_cutscene_lands_the_prisoner_and_moves_on()
 	{
 		Level();
 		Object.Instantiate(Resources.Load("CAM") as GameObject);
@@ -171,7 +171,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void L8_mob_voices_breathe_and_answer_by_name()
+	public void Mob_voices_breathe_and_answer_by_name()
 	{
 		Level();
 		var mob = Mob(Vector3.zero);
@@ -193,7 +193,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void L9_navigator_heads_for_the_enemy_nearest_the_player()
+	public void Navigator_heads_for_the_enemy_nearest_the_player()
 	{
 		Level();
 		var pc = Player(new Vector3(10, 0, 0));
@@ -209,7 +209,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void L10_spawner_keeps_one_mob_that_chases_and_can_die()
+	public void Spawner_keeps_one_mob_that_chases_and_can_die()
 	{
 		Level();
 		var pc = Player(new Vector3(0, 0, 5));
@@ -246,7 +246,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void E1_E2_water_scrolls_with_time_while_visible()
+	public void Water_scrolls_with_time_while_visible()
 	{
 		Level();
 		var js = Water<UVScroller_water>();
@@ -261,7 +261,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void E3_reflection_mirrors_the_camera_and_splashes()
+	public void Reflection_mirrors_the_camera_and_splashes()
 	{
 		Level();
 		var pc = Player(new Vector3(1, 0, 2));
@@ -274,7 +274,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void E4_E5_E6_E11_colour_fade_spin_sinking_and_animation_speed()
+	public void Colour_fade_spin_sinking_and_animation_speed()
 	{
 		Level();
 		var glow = Add<MeshRenderer>("GLOW");
@@ -294,7 +294,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void E7_E8_sparks_and_the_pusher()
+	public void Sparks_and_the_pusher()
 	{
 		Level();
 		var sparks = Add<sparkles>("SPARKS");
@@ -315,7 +315,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void E9_highlight_groups_add_and_remove_a_material_slot()
+	public void Highlight_groups_add_and_remove_a_material_slot()
 	{
 		Level();
 		var a = Add<MeshRenderer>("PIPE_A", Vector3.zero, Obj("GROUP_A").transform); a.sharedMaterial = Mat();
@@ -335,7 +335,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void E10_E12_E13_video_loops_drag_and_mesh_colliders()
+	public void Video_loops_drag_and_mesh_colliders()
 	{
 		Level();
 		var screen = Add<MeshRenderer>("SCREEN");
@@ -358,7 +358,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void E14_ambient_sounds_play_on_then_fade_when_muted()
+	public void Ambient_sounds_play_on_then_fade_when_muted()
 	{
 		Level();
 		var amb = Add<sound_impacts>("DRIPS");

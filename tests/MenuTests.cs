@@ -47,7 +47,7 @@ public class MenuTests : World
 	static void Press(KeyCode key) { Tap(key); UnityHost.Step(); }
 
 	[Fact]
-	public void M1_keys_move_the_highlight_submit_clicks_cancel_goes_home()
+	public void Keys_move_the_highlight_submit_clicks_cancel_goes_home()
 	{
 		var home = Section<SectionBase>("home", 3);
 		Section<SectionBase>("next1", 1);
@@ -74,7 +74,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M1_cancel_from_controls_returns_to_settings()
+	public void Cancel_from_controls_returns_to_settings()
 	{
 		var controls = Section<SectionBase>("controls", 1);
 		SectionBase.ActiveSection = "controls";
@@ -88,7 +88,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M1_stick_moves_once_per_push_with_the_controller_scheme()
+	public void Stick_moves_once_per_push_with_the_controller_scheme()
 	{
 		PlayerPrefs.SetInt("c_keyboard", 0);
 		var home = Section<SectionBase>("home", 3);
@@ -105,7 +105,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M1_scroll_content_follows_the_highlight_and_pointer_events()
+	public void Scroll_content_follows_the_highlight_and_pointer_events()
 	{
 		var s = Section<SectionBase>("home");
 		var scroll = Obj("SCROLL", Vector3.zero, s.transform);
@@ -127,7 +127,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M2_home_entry_click_opens_its_own_section()
+	public void Home_entry_click_opens_its_own_section()
 	{
 		var home = Section<SectionBase>("home", 3);
 		UnityHost.Step();
@@ -146,7 +146,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M3_settings_are_saved_and_loaded_by_priority()
+	public void Settings_are_saved_and_loaded_by_priority()
 	{
 		var home = Section<SectionBase>("home");
 		var (tog, prog, dd) = Settings(home);
@@ -168,7 +168,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M4_toggle_entry_flips_and_saves()
+	public void Toggle_entry_flips_and_saves()
 	{
 		var s = Section<SectionBase>("settings");
 		var (tog, _, _) = Settings(s);
@@ -182,7 +182,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M5_slider_entry_saves_selects_and_shows_its_notes()
+	public void Slider_entry_saves_selects_and_shows_its_notes()
 	{
 		var s = Section<SectionBase>("settings");
 		var (_, prog, _) = Settings(s);
@@ -209,7 +209,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M6_dropdown_entry_opens_locks_saves_and_clamps()
+	public void Dropdown_entry_opens_locks_saves_and_clamps()
 	{
 		var s = Section<SectionBase>("settings");
 		var (_, _, dd) = Settings(s);
@@ -227,7 +227,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M6_language_resolution_quality_and_joystick_type_dropdowns()
+	public void Language_resolution_quality_and_joystick_type_dropdowns()
 	{
 		UnityHost.SetDisplayModes((1280, 1024), (1920, 1080));
 		var s = Section<SectionBase>("settings");
@@ -265,7 +265,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M7_translations_per_language_and_not_found()
+	public void Translations_per_language_and_not_found()
 	{
 		MenuTranslator.ActiveLanguage = Language.RU;
 		Assert.Equal("играть", MenuTranslator.GetTranslation("menu_play"));
@@ -286,14 +286,14 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M8_resolution_list_keeps_large_modes_merged_and_sorted()
+	public void Resolution_list_keeps_large_modes_merged_and_sorted()
 	{
 		UnityHost.SetDisplayModes((1920, 1080), (800, 600), (1280, 1024), (1920, 1080), (1280, 800), (1024, 768), (1280, 768));
 		Assert.Equal(new[] { "1280x800", "1280x1024", "1920x1080" }, mScreen.GetAvailableResolutions().Select(r => r.width + "x" + r.height));
 	}
 
 	[Fact]
-	public void M9_layout_toggle_applies_its_layout_then_opens_controls()
+	public void Layout_toggle_applies_its_layout_then_opens_controls()
 	{
 		var holder = Obj("CONTROLS_HOLDER", Vector3.zero, root);
 		var controls = Section<SectionControl>("controls");
@@ -324,7 +324,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M10_keyboard_rebinding_is_saved_for_the_next_start()
+	public void Keyboard_rebinding_is_saved_for_the_next_start()
 	{
 		var controls = Controls(out var mapper, ControlMapper.BindType.KayboardButton);
 		mapper.OnClickInvoke();
@@ -340,7 +340,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M10_axis_and_button_scans_and_timeout()
+	public void Axis_and_button_scans_and_timeout()
 	{
 		var controls = Controls(out var mapper, ControlMapper.BindType.MouseAxis, "Horizontal");
 		mapper.BindKey();
@@ -367,7 +367,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M11_control_labels_fill_after_two_seconds_with_glyphs()
+	public void Control_labels_fill_after_two_seconds_with_glyphs()
 	{
 		var controls = Section<SectionControl>("controls");
 		Func<int, string, ControlMapper.BindType, ControlMapper> map = (i, a, t) =>
@@ -410,7 +410,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M12_marker_steps_scrolls_selects_and_goes_home()
+	public void Marker_steps_scrolls_selects_and_goes_home()
 	{
 		var m = Marker("settings", 6);
 		var notes = Obj("NOTES", Vector3.zero, root);
@@ -450,7 +450,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M12_marker_rebinds_a_key_and_labels_the_controls()
+	public void Marker_rebinds_a_key_and_labels_the_controls()
 	{
 		var m = Marker("controls", 2);
 		var group = Add<VerticalLayoutGroup>("GROUP", Vector3.zero, root);
@@ -478,7 +478,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M13_M14_M15_hover_forwarding_dropdown_events_and_quit()
+	public void Hover_forwarding_dropdown_events_and_quit()
 	{
 		var hover = Add<SelectHover>("HOVER");
 		hover.OnMouseOver = new UnityEngine.Events.UnityEvent();

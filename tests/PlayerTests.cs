@@ -11,7 +11,7 @@ public class PlayerTests : World
 	static GameObject Clone(string prefab) => UnityHost.Objects.LastOrDefault(o => o.name == prefab + "(Clone)");
 
 	[Fact]
-	public void P1_walk_and_sprint_drive_the_animator()
+	public void Walk_and_sprint_drive_the_animator()
 	{
 		Level();
 		var pc = Player();
@@ -28,7 +28,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P1_scheme_zero_negates_the_vertical_axis()
+	public void Scheme_zero_negates_the_vertical_axis()
 	{
 		Level();
 		PlayerPrefs.SetInt("c_keyboard", 0);
@@ -38,7 +38,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P2_falling_landing_and_fall_death()
+	public void Falling_landing_and_fall_death()
 	{
 		Level();
 		var pc = Player(new Vector3(0, 5, 0));
@@ -57,7 +57,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P2_ground_below_ends_the_fall_and_contact_holds_it_off()
+	public void Ground_below_ends_the_fall_and_contact_holds_it_off()
 	{
 		Level();
 		var pc = Player(new Vector3(0, 5, 0));
@@ -72,7 +72,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P3_water_swim_dive_and_leave()
+	public void Water_swim_dive_and_leave()
 	{
 		Level();
 		var pc = Player();
@@ -92,7 +92,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P4_ladder_climb_and_top_exit()
+	public void Ladder_climb_and_top_exit()
 	{
 		Level();
 		var pc = Player();
@@ -111,7 +111,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P5_wall_edging_and_corner_triggers()
+	public void Wall_edging_and_corner_triggers()
 	{
 		Level();
 		var pc = Player();
@@ -143,7 +143,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P6_lift_door_panels_follow_the_hands_then_open()
+	public void Lift_door_panels_follow_the_hands_then_open()
 	{
 		Level();
 		var pc = Player();
@@ -167,7 +167,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P7_hang_drop_the_train_and_climb()
+	public void Hang_drop_the_train_and_climb()
 	{
 		Level();
 		var pc = Player();
@@ -194,7 +194,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P8_duck_toggles_and_sneak_crouches()
+	public void Duck_toggles_and_sneak_crouches()
 	{
 		Level();
 		var pc = Player();
@@ -208,7 +208,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P9_punch_hurts_an_enemy_or_sparks_on_a_wall()
+	public void Punch_hurts_an_enemy_or_sparks_on_a_wall()
 	{
 		Level();
 		var pc = Player();
@@ -238,7 +238,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P10_injury_kills_and_death_reloads_the_level()
+	public void Injury_kills_and_death_reloads_the_level()
 	{
 		Level();
 		var pc = Player();
@@ -259,7 +259,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P10_injury_heals_while_unseen()
+	public void Injury_heals_while_unseen()
 	{
 		Level();
 		var pc = Player();
@@ -272,7 +272,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P11_level_triggers()
+	public void Level_triggers()
 	{
 		Level();
 		var pc = Player();
@@ -305,7 +305,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P11_seat_trigger_shows_its_prompt_and_seats_on_interact()
+	public void Seat_trigger_shows_its_prompt_and_seats_on_interact()
 	{
 		Level();
 		var pc = Player();
@@ -324,7 +324,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P12_additive_load_keeps_the_player_and_unloads_the_old_level()
+	public void Additive_load_keeps_the_player_and_unloads_the_old_level()
 	{
 		Level();
 		var pc = Player();
@@ -348,7 +348,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P13_freeze_stops_the_animation_and_ramps_the_blur()
+	public void Freeze_stops_the_animation_and_ramps_the_blur()
 	{
 		Level();
 		var pc = Player();
@@ -363,7 +363,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P14_hand_ik_follows_its_target_and_fades()
+	public void Hand_ik_follows_its_target_and_fades()
 	{
 		Level();
 		var pc = Player();
@@ -382,7 +382,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P15_footsteps_by_ground_curve_and_water()
+	public void Footsteps_by_ground_curve_and_water()
 	{
 		Level();
 		var pc = Player();
@@ -405,7 +405,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P16_flashlight_toggles_and_lures_mobs()
+	public void Flashlight_toggles_and_lures_mobs()
 	{
 		Level();
 		var pc = Player();
@@ -445,7 +445,7 @@ public class PlayerTests : World
 	static void AimAndShoot() { Hold(2, KeyCode.Mouse1); Hold(1, new[] { KeyCode.Mouse1, KeyCode.Mouse0 }); }
 
 	[Fact]
-	public void P17_pistol_aims_and_shoots_with_effects_by_tag()
+	public void Pistol_aims_and_shoots_with_effects_by_tag()
 	{
 		Level();
 		var pc = Player();
@@ -486,7 +486,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P17_empty_magazine_drops_and_reload_refills()
+	public void Empty_magazine_drops_and_reload_refills()
 	{
 		Level();
 		var pc = Player();
@@ -519,7 +519,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P17_a_shot_that_hits_nothing_spends_no_bullet()
+	public void A_shot_that_hits_nothing_spends_no_bullet()
 	{
 		Level();
 		var pc = Player();
@@ -532,7 +532,7 @@ public class PlayerTests : World
 	}
 
 	[Fact]
-	public void P18_ammo_pickup_adds_magazines_up_to_ten()
+	public void Ammo_pickup_adds_magazines_up_to_ten()
 	{
 		Level();
 		var pc = Player();
